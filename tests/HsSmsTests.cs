@@ -7,7 +7,7 @@ using static HsSmsDllCs.HsSms;
 public class HsSmsCalls
 {
 	StringBuilder status = new(99), sender = new(99), time = new(99), text = new(99);
-	int evt, index, arg, l1, l2, l3, l4;
+	int evt, index, arg, l1, l2, l3, l4 = 99;
 
 	string NextEvent(int port)
 	{
@@ -45,7 +45,6 @@ public class HsSmsCalls
 		HsSmsDllReadSmsc(2, text);
 		Assert.Equal("+4479111", $"{text}");
 		Assert.Equal(0, HsSmsDllCloseCs(2));
-		l4 = 99;
 		HsSmsDllGetErrCs((int)HsSmsDllCloseCs(2), text, ref l4);
 		Assert.Equal("port not open", $"{text}");
 	}
