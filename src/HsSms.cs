@@ -23,7 +23,7 @@ namespace HsSmsDllCs
 	
 		// long HsSmsDllCloseCs(int portno)
 		[DllImport("HsSmsDll.dll")]
-		public static extern long HsSmsDllCloseCs(int portno);
+		public static extern int HsSmsDllCloseCs(int portno);
 		
 		// int HsSmsDllReadEventsCs(int portno, int *evt, int *arg1, int *arg2, int *arg3, char *status, int *status_len, char *sender_number, int *number_len, char *timestamp, int *timestamp_len, char *msg_text, int *msg_text_len);
 		[DllImport("HsSmsDll.dll")]

@@ -29,7 +29,7 @@ int HsSmsDllOpenCs(int portno, int baudrate, int databits, int parity, int stopb
 	return 0;
 }
 
-long HsSmsDllCloseCs(int portno)
+int HsSmsDllCloseCs(int portno)
 {
 	if (!found(portno)) return ERR_PORT;
 	m->open = 0;

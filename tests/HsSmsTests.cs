@@ -45,7 +45,8 @@ public class HsSmsCalls
 		HsSmsDllReadSmsc(2, text);
 		Assert.Equal("+4479111", $"{text}");
 		Assert.Equal(0, HsSmsDllCloseCs(2));
-		HsSmsDllGetErrCs((int)HsSmsDllCloseCs(2), text, ref l4);
+		Assert.Equal(-1, HsSmsDllCloseCs(2));
+		HsSmsDllGetErrCs(HsSmsDllCloseCs(2), text, ref l4);
 		Assert.Equal("port not open", $"{text}");
 	}
 }
