@@ -46,7 +46,7 @@ public class HsSmsCalls
 		Assert.Equal("+4479111", $"{text}");
 		Assert.Equal(0, HsSmsDllCloseCs(2));
 		Assert.Equal(-1, HsSmsDllCloseCs(2));
-		HsSmsDllGetErrCs(HsSmsDllCloseCs(2), text, ref l4);
+		HsSmsDllGetErrCs(-1, text, ref l4);
 		Assert.Equal("port not open", $"{text}");
 	}
 }
